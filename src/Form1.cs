@@ -99,7 +99,7 @@ namespace ZamlzeniSet
                                     { 49.74, 50.26 },
                                     { 50, 50 } }
             },
-            { 3, new double[,] {     { 37.5, 61.5},
+            { 3, new double[,] {     { 37.5, 62.5},
                                     { 43.75, 56.25 },
                                     { 45.835, 54.165 },
                                     { 47.225, 52.775 },
@@ -466,14 +466,14 @@ namespace ZamlzeniSet
 
         /// <summary>
         /// Fills the nine contrast bands of one half image for rectangle cpdIndex. d is the stripe
-        /// period in pixels. Example: cpd 1.5, PatientDist 300, Ver gives 2 * tan(0.667°) * 300 ≈
-        /// 6.98 length units, times 1080 / 29.5 ≈ 256 pixels per cycle.
+        /// period in pixels. Example: cpd 1.5, PatientDist 300, Ver gives 2 * tan(0.333°) * 300 ≈
+        /// 3.49 length units, times 1080 / 29.5 ≈ 128 pixels per cycle.
         /// </summary>
         private void VytvorPruhy(Bitmap bitmap, int cpdIndex)
         {
             double Uhel = 0, d = 0;
 
-            Uhel = 2 * (Math.Tan(1 / cpdValues[cpdIndex] / 1 * Math.PI / 180)) * appSetup.Items.PatientDist;
+            Uhel = 2 * (Math.Tan(1 / cpdValues[cpdIndex] / 2 * Math.PI / 180)) * appSetup.Items.PatientDist;
 
             if (direction == EnDirection.Ver)
                 d = Uhel * appSetup.Items.ScreenHeightPoints / appSetup.Items.ScreenHeightSize;    // vert

@@ -221,6 +221,25 @@ namespace ZamlzeniSet.Tests
         }
 
         [Fact]
+        public void GratingPeriodMatchesItsCpd()
+        {
+            // 12 cpd: one cycle spans 1/12 degree; Ver scales by the screen's height points.
+            AppConfig config = new AppConfig();
+            double expected = 2 * config.PatientDist * Math.Tan(1 / Form1.cpdValues[3] / 2 * Math.PI / 180) * config.ScreenHeightPoints / config.ScreenHeightSize;
+            double[] maxima = Maxima(Column(Paint(NewForm()), X(3, false), bottomBand, bandRows));
+
+            Assert.True(maxima.Length >= 2);
+            Assert.InRange((maxima.Last() - maxima.First()) / (maxima.Length - 1), expected - 1, expected + 1);
+        }
+
+        [Fact]
+        public void TopContrastBandOfKey3IsCentredOnMidGrey()
+        {
+            int[] values = Column(Paint(NewForm()), X(3, false), bottomBand, bandRows);
+            Assert.InRange((127.5 - values.Min()) - (values.Max() - 127.5), -1.5, 1.5);
+        }
+
+        [Fact]
         public void ResizingTheWindowPaintsItAgain()
         {
             Form1 form = NewForm();
