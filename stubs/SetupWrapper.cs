@@ -22,7 +22,7 @@ namespace XUtils.Setup
 
         public bool IsLoaded { get; private set; }
 
-        public T Items { get; private set; } = new T();
+        public T Items { get; private set; }
 
         /// <summary>
         /// Reads the file into Items. Where it is missing, or overwrite is true, writes the
