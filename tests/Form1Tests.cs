@@ -74,10 +74,10 @@ namespace ZamlzeniSet.Tests
         static int[] BlackRuns(Bitmap bitmap, int index, bool horizontal)
         {
             var runs = new List<int>();
-            int length = 0;
-            for (int i = 0; i <= (horizontal ? bitmap.Width : bitmap.Height); i++)
+            int length = 0, count = horizontal ? bitmap.Width : bitmap.Height;
+            for (int i = 0; i <= count; i++)
             {
-                bool black = i < (horizontal ? bitmap.Width : bitmap.Height) && (horizontal ? bitmap.GetPixel(i, index) : bitmap.GetPixel(index, i)).ToArgb() == Color.Black.ToArgb();
+                bool black = i < count && (horizontal ? bitmap.GetPixel(i, index) : bitmap.GetPixel(index, i)).ToArgb() == Color.Black.ToArgb();
                 if (black)
                     length++;
                 else if (length > 0)
