@@ -12,17 +12,17 @@ namespace OpenCvSharp.Extensions
     {
         public static void ToMat(Bitmap src, Mat dst)
         {
-            Copy(src, dst, ImageLockMode.ReadOnly, true);
+            Copy(src, dst, true);
         }
 
         public static void ToBitmap(Mat src, Bitmap dst)
         {
-            Copy(dst, src, ImageLockMode.WriteOnly, false);
+            Copy(dst, src, false);
         }
 
-        static void Copy(Bitmap bitmap, Mat mat, ImageLockMode mode, bool toMat)
+        static void Copy(Bitmap bitmap, Mat mat, bool toMat)
         {
-            BitmapData data = bitmap.LockBits(new Rectangle(0, 0, bitmap.Width, bitmap.Height), mode, PixelFormat.Format32bppArgb);
+            BitmapData data = bitmap.LockBits(new Rectangle(0, 0, bitmap.Width, bitmap.Height), toMat ? ImageLockMode.ReadOnly : ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
             try
             {
                 byte[] row = new byte[bitmap.Width * 4];
