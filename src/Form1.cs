@@ -272,7 +272,8 @@ namespace ZamlzeniSet
         }
 
         /// <summary>
-        /// The left button resets blur to 0. Any other button opens the settings menu.
+        /// The left button resets blur to 0. Any other button opens the settings menu at the
+        /// cursor; the right button does so through ContextMenuStrip.
         /// </summary>
         private void FormOnMouseDown(object sender, MouseEventArgs e)
         {
@@ -282,7 +283,8 @@ namespace ZamlzeniSet
                 Invalidate();
             }
             else
-                cms.Show();
+            if (e.Button != MouseButtons.Right)
+                cms.Show(this, e.Location);
         }
 
         /// <summary>
@@ -333,6 +335,10 @@ namespace ZamlzeniSet
                 xPocatek = (Width - obdWidth) / 2;
             }
 
+            // A form too low or narrow for a half image of at least 1 x 1 pixel paints nothing.
+            if (obdWidth < 2 || obdHeight < 2)
+                return;
+
             // The work images cover one half of a rectangle (half the width in Ver, half the
             // height in Hor). Both halves are drawn from these images.
             Bitmap bitmapZdroj = new Bitmap(direction == EnDirection.Ver ? obdWidth / 2 : obdWidth, direction == EnDirection.Ver ? obdHeight : obdHeight / 2);
@@ -353,32 +359,29 @@ namespace ZamlzeniSet
                 else
                     Cv2.GaussianBlur(matFiltr, matVysl, new OpenCvSharp.Size(2 * blurValue + 1, 2 * blurValue + 1), 0, 0, BorderTypes.Default);
 
-                // Unblurred output is drawn from bitmapZdroj, so the flipped Mat is written back
-                // into it. FlipMode.X reverses rows and FlipMode.Y reverses columns, turning the
-                // contrast order around.
-                if (!blur)
+                // Unblurred output is drawn from bitmapZdroj, also beside the blurred half, so the
+                // flipped Mat is written back into it. FlipMode.X reverses rows and FlipMode.Y
+                // reverses columns, turning the contrast order around. Flips work in place.
+                if (direction == EnDirection.Ver && mirror.HasFlag(EnMirror.Ver))
                 {
-                    if (direction == EnDirection.Ver && mirror.HasFlag(EnMirror.Ver))
-                    {
-                        matFiltr = matFiltr.Flip(FlipMode.X);
-                        // mat ---> bitmap
-                        BitmapConverter.ToBitmap(matFiltr, bitmapZdroj);
-                    }
-                    if (direction == EnDirection.Hor && mirror.HasFlag(EnMirror.Hor))
-                    {
-                        matFiltr = matFiltr.Flip(FlipMode.Y);
-                        // mat ---> bitmap
-                        BitmapConverter.ToBitmap(matFiltr, bitmapZdroj);
-                    }
+                    Cv2.Flip(matFiltr, matFiltr, FlipMode.X);
+                    // mat ---> bitmap
+                    BitmapConverter.ToBitmap(matFiltr, bitmapZdroj);
                 }
-                else
+                if (direction == EnDirection.Hor && mirror.HasFlag(EnMirror.Hor))
                 {
-                    // In blur mode the flip is applied to matVysl, the source of the blurred
+                    Cv2.Flip(matFiltr, matFiltr, FlipMode.Y);
+                    // mat ---> bitmap
+                    BitmapConverter.ToBitmap(matFiltr, bitmapZdroj);
+                }
+                if (blur)
+                {
+                    // In blur mode the flip is applied to matVysl too, the source of the blurred
                     // image.
                     if (direction == EnDirection.Ver && mirror.HasFlag(EnMirror.Ver))
-                        matVysl = matVysl.Flip(FlipMode.X);
+                        Cv2.Flip(matVysl, matVysl, FlipMode.X);
                     if (direction == EnDirection.Hor && mirror.HasFlag(EnMirror.Hor))
-                        matVysl = matVysl.Flip(FlipMode.Y);
+                        Cv2.Flip(matVysl, matVysl, FlipMode.Y);
                 }
 
                 // mat ---> bitmap
@@ -452,6 +455,10 @@ namespace ZamlzeniSet
                         g.DrawImage(blur == false ? bitmapZdroj : bitmapVysl, xPocatek, yPocatek + (mirror.HasFlag(EnMirror.Ver) ? (4 - p) : p) * (obdHeight + ySeparator) + (mirror.HasFlag(EnMirror.Ver) ? 0 : obdHeight / 2));
                 }
             }
+            bitmapZdroj.Dispose();
+            matFiltr.Dispose();
+            matVysl.Dispose();
+            bitmapVysl.Dispose();
             
             // Frames come last so they cover the pattern edges. They are drawn even when no side
             // is selected.

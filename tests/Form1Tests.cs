@@ -170,7 +170,7 @@ namespace ZamlzeniSet.Tests
             Assert.Contains("Blur = 6", form.Text);
             Assert.True(Range(Column(bitmap, X(4, true), bottomBand, bandRows)) < 0.9 * Range(Column(bitmap, X(4, false), bottomBand, bandRows)));
 
-            Mouse(form, "OnMouseDown", MouseButtons.Right);
+            Mouse(form, "OnMouseDown", MouseButtons.Middle);
             Paint(form);
             Assert.Contains("Blur = 6", form.Text);
             Assert.True(form.ContextMenuStrip.Visible);
@@ -208,6 +208,11 @@ namespace ZamlzeniSet.Tests
             Bitmap bitmap = Paint(form);
             Assert.Contains("Mirror =Ver", form.Text);
             Assert.True(Range(Column(bitmap, X(4, false), topBand, bandRows)) > Range(Column(bitmap, X(4, false), bottomBand, bandRows)));
+
+            // Blur step 0 leaves the blurred half equal to the plain one, flipped the same way.
+            Item(form, "Blur").PerformClick();
+            bitmap = Paint(form);
+            Assert.Equal(Column(bitmap, X(4, false), topBand, bandRows), Column(bitmap, X(4, true), topBand, bandRows));
 
             Item(form, "Mirror Hor").PerformClick();
             bitmap = Paint(form);
