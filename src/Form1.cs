@@ -42,7 +42,7 @@ namespace ZamlzeniSet
 
         EnDirection direction = EnDirection.Ver;
         EnumSide side = EnumSide.Both;
-        bool blur = false;       // true = zobraz rozmazÎne pruhy
+        bool blur = false;       // true = zobraz rozmazané pruhy
         EnMirror mirror = EnMirror.None;
         /// <summary>
         /// Blur step set by the mouse wheel. It never drops below 0 and becomes a kernel side of 2
