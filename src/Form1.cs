@@ -498,9 +498,9 @@ namespace ZamlzeniSet
 
         /// <summary>
         /// Paints one sine grating from pixel index OD (inclusive) to DO (exclusive) along the
-        /// stripe axis. frequency holds the period in pixels.
+        /// stripe axis. period is in pixels.
         /// </summary>
-        void SetParams(Bitmap bitmap, int OD, int DO, double frequency, double valueMin, double valueMax)
+        void SetParams(Bitmap bitmap, int OD, int DO, double period, double valueMin, double valueMax)
         {
             int i, j;
             double s = 0;
@@ -522,7 +522,7 @@ namespace ZamlzeniSet
             {
                 // The phase uses the absolute index i, so the sine runs on across band boundaries
                 // instead of restarting in each band.
-                s = Math.Sin(i * 360 / frequency * Math.PI / 180);
+                s = Math.Sin(i * 360 / period * Math.PI / 180);
                 ss = s * amplituda;
                 // The cast truncates. Values stay within 0..255 only while table entries lie
                 // within 0..100.
