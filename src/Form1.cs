@@ -478,14 +478,14 @@ namespace ZamlzeniSet
         /// </summary>
         private void VytvorPruhy(Bitmap bitmap, int cpdIndex)
         {
-            double Uhel = 0, d = 0;
+            double cycleLength = 0, d = 0;
 
-            Uhel = 2 * (Math.Tan(1 / cpdValues[cpdIndex] / 2 * Math.PI / 180)) * appSetup.Items.PatientDist;
+            cycleLength = 2 * (Math.Tan(1 / cpdValues[cpdIndex] / 2 * Math.PI / 180)) * appSetup.Items.PatientDist;
 
             if (direction == EnDirection.Ver)
-                d = Uhel * appSetup.Items.ScreenHeightPoints / appSetup.Items.ScreenHeightSize;    // vert
+                d = cycleLength * appSetup.Items.ScreenHeightPoints / appSetup.Items.ScreenHeightSize;    // vert
             else
-                d = Uhel * appSetup.Items.ScreenWidthPoints / appSetup.Items.ScreenWidthSize;  //horiz
+                d = cycleLength * appSetup.Items.ScreenWidthPoints / appSetup.Items.ScreenWidthSize;  //horiz
 
             // Integer division can leave up to 8 trailing rows or columns unpainted. A height of
             // 832 gives bands of 92 with 4 spare rows.
