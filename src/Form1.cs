@@ -517,16 +517,14 @@ namespace ZamlzeniSet
             stred *= (255.0 / 100.0);
             amplituda *= (255.0 / 100.0);
 
-            double ss = 0;
             for (i = OD; i < DO; i++)
             {
                 // The phase uses the absolute index i, so the sine runs on across band boundaries
                 // instead of restarting in each band.
                 s = Math.Sin(i * 360 / period * Math.PI / 180);
-                ss = s * amplituda;
                 // The cast truncates. Values stay within 0..255 only while table entries lie
                 // within 0..100.
-                val = (byte)(stred + ss);
+                val = (byte)(stred + s * amplituda);
 
                 // Ver fills whole rows and Hor whole columns. The last RectInSepar pixels across
                 // are left unset.
